@@ -175,7 +175,7 @@ namespace IedStandIn
                     return;
                 a.Value = text;
                 foreach (ReportBlock b in blocks.Values)
-                    if (b.RptEna && (b.TrgOps & DataChanged) != 0 && DataSet(b.DataSet.Replace('$', '.')).Contains(a))
+                    if (b.RptEna && (b.TrgOps & DataChanged) != 0 && BlockDataSet(b.DataSet).Contains(a))
                         SendReport(b, a);
             }
         }
@@ -297,7 +297,7 @@ namespace IedStandIn
             ReportBlock b = Block(f[1]);
             bool enable = bool.Parse(f[5]);
             if (enable)
-                DataSet(f[2].Replace('$', '.'));
+                BlockDataSet(f[2]);
             Disable(b);
             b.DataSet = f[2];
             b.TrgOps = int.Parse(f[3]);
@@ -328,7 +328,7 @@ namespace IedStandIn
         private void SendReport(ReportBlock b, Attribute changed)
         {
             StringBuilder line = new StringBuilder("RPT\t" + b.Reference + "\t" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
-            foreach (Attribute a in DataSet(b.DataSet.Replace('$', '.')))
+            foreach (Attribute a in BlockDataSet(b.DataSet))
                 line.Append(Wire(a) + "\t" + (changed == null ? "INTEGRITY" : a == changed ? "DATA_CHANGE" : "NOT_INCLUDED"));
             b.Owner.Send(line.ToString());
         }
@@ -346,6 +346,14 @@ namespace IedStandIn
             if (!dataSets.ContainsKey(name))
                 throw new ArgumentException("No such data set: " + name);
             return dataSets[name];
+        }
+
+        /// <summary>
+        /// The data set that a block names in the '$' form: "LD/LN$name" is "LD/LN.name".
+        /// </summary>
+        private List<Attribute> BlockDataSet(string dataSetReference)
+        {
+            return DataSet(dataSetReference.Replace('$', '.'));
         }
 
         private ReportBlock Block(string reference)

@@ -92,11 +92,15 @@ namespace IEC61850DiscoverIED
 
         private void button2_Click(object sender, EventArgs e)
         {
+            if (lbLD.SelectedItem == null || lbLN.SelectedItem == null)
+                return;
             txtAdressDataSet.Text =lbLD.SelectedItem.ToString() + "/" + lbLN.SelectedItem.ToString();
         }
 
         private void button3_Click(object sender, EventArgs e)
         {
+            if (lbDA.SelectedItem == null)
+                return;
             var resrt = lbDA.SelectedItem.ToString();
             // This parses the display string built in lbDO_SelectedIndexChanged. For "FC:ST
             // NAME:stVal type:...", parts[1] is "stVal" and part[0] is "ST", which gives the
@@ -133,6 +137,8 @@ namespace IEC61850DiscoverIED
 
         private void button6_Click(object sender, EventArgs e)
         {
+            if (lbListDs.SelectedItem == null)
+                return;
             var item = lbListDs.SelectedItem.ToString();
             lblRfDataSet.Text = item;
             // parts[0] is the text before the first dot. For "LD/LLN0.DS1" it is "LD/LLN0", so the
@@ -144,6 +150,8 @@ namespace IEC61850DiscoverIED
 
         private void button5_Click(object sender, EventArgs e)
         {
+            if (lbRfReport.SelectedItem == null)
+                return;
             ReportControlBlock rcb = con.GetReportControlBlock(lbRfReport.SelectedItem.ToString());
             // The current block settings are read first so that only the fields set below are
             // changed on write.
@@ -213,8 +221,9 @@ namespace IEC61850DiscoverIED
                 //создаем новый экземпляр делегата 
                 //Будем его юзать если что
                 txtcallback d = new txtcallback(setText);
-                // Invoke blocks the report thread until the UI thread has applied the text.
-                this.Invoke(d, new object[] { strrpt });
+                // BeginInvoke does not wait for the UI thread, so the receive thread goes on reading
+                // the answers that the UI thread may be waiting for.
+                this.BeginInvoke(d, new object[] { strrpt });
             }
             else
             {

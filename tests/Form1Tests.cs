@@ -130,6 +130,9 @@ public class Form1Tests : IDisposable
     [Fact]
     public void CreateDataSetListsItAndItsValues()
     {
+        // With nothing selected, ">" adds nothing.
+        Click("button2");
+        Click("button3");
         AddMembers();
         Assert.Equal("StandInProt/LLN0", Get<TextBox>("txtAdressDataSet").Text);
         Assert.Equal(new[] { "StandInProt/GGIO1.Ind1.stVal[ST]", "StandInProt/GGIO1.AnIn1.mag[MX]" }, Items("lbElementDs"));
@@ -144,6 +147,8 @@ public class Form1Tests : IDisposable
     {
         AddMembers();
         Click("button4");
+        Click("button6");
+        Click("button5");
         Get<ListBox>("lbListDs").SelectedIndex = 0;
         Click("button6");
         Assert.Equal(new[] { "StandInProt/LLN0.RP.urcbA01", "StandInProt/LLN0.RP.urcbB01" }, Items("lbRfReport"));
@@ -155,6 +160,11 @@ public class Form1Tests : IDisposable
         devices[0].SetValue("StandInProt/GGIO1.Ind1.stVal", "ST", "true");
         Assert.True(WaitFor(() => text.Text.Contains("Triger Type:DATA_CHANGEValue:true"), 3000), text.Text);
         Assert.DoesNotContain("12.5", text.Text);
+        // A report that comes while the form waits for an answer.
+        devices[0].SetValue("StandInProt/GGIO1.Ind1.stVal", "ST", "false");
+        Pick("lbDO", "Ind1");
+        Assert.Equal(2, Items("lbDA").Length);
+        Assert.True(WaitFor(() => text.Text.Contains("Triger Type:DATA_CHANGEValue:false"), 3000), text.Text);
 
         Pick("lbRfReport", "StandInProt/LLN0.RP.urcbB01");
         Get<CheckBox>("chbChenged").Checked = false;

@@ -31,6 +31,7 @@ namespace IEC61850.Client
         private StreamWriter writer;
         private BlockingCollection<string> answers;
         private readonly object requestLock = new object();
+        private const int AnswerTimeout = 5000;
         internal readonly ConcurrentDictionary<string, Action<Report>> reportHandlers = new ConcurrentDictionary<string, Action<Report>>();
 
         public void Connect(string hostname, int tcpPort)
@@ -49,29 +50,26 @@ namespace IEC61850.Client
             writer = new StreamWriter(stream) { AutoFlush = true, NewLine = "\n" };
             StreamReader reader = new StreamReader(stream);
             BlockingCollection<string> received = answers = new BlockingCollection<string>();
-            BlockingCollection<string> reports = new BlockingCollection<string>();
-            // Reports come unasked. They are handed to a thread of their own so that a handler that
-            // waits for the UI thread never keeps an answer that the UI thread waits for from being read.
-            new Thread(() => Receive(reader, received, reports)) { IsBackground = true }.Start();
-            new Thread(() =>
-            {
-                foreach (string line in reports.GetConsumingEnumerable())
-                {
-                    List<string> fields = new List<string>(line.Split('\t'));
-                    Action<Report> handler;
-                    if (reportHandlers.TryGetValue(fields[1], out handler))
-                        handler(new Report(fields));
-                }
-            }) { IsBackground = true }.Start();
+            new Thread(() => Receive(reader, received)) { IsBackground = true }.Start();
         }
 
-        private static void Receive(StreamReader reader, BlockingCollection<string> received, BlockingCollection<string> reports)
+        /// <summary>
+        /// Reads the answers for Request. Reports come unasked, and their handlers run on this thread.
+        /// </summary>
+        private void Receive(StreamReader reader, BlockingCollection<string> received)
         {
             try
             {
                 string line;
                 while ((line = reader.ReadLine()) != null)
-                    (line.StartsWith("RPT\t") ? reports : received).Add(line);
+                {
+                    List<string> fields = new List<string>(line.Split('\t'));
+                    Action<Report> handler;
+                    if (fields[0] != "RPT")
+                        received.Add(line);
+                    else if (reportHandlers.TryGetValue(fields[1], out handler))
+                        handler(new Report(fields));
+                }
             }
             catch (IOException)
             {
@@ -80,11 +78,11 @@ namespace IEC61850.Client
             {
             }
             received.CompleteAdding();
-            reports.CompleteAdding();
         }
 
         /// <summary>
-        /// Sends one request line and waits for its answer: "OK" and the fields, or "ERR" and the reason.
+        /// Sends one request line and waits up to AnswerTimeout ms for its answer: "OK" and the fields,
+        /// or "ERR" and the reason.
         /// </summary>
         internal List<string> Request(params string[] fields)
         {
@@ -99,8 +97,8 @@ namespace IEC61850.Client
                 {
                     throw new IedConnectionException(e.Message);
                 }
-                if (!answers.TryTake(out answer, Timeout.Infinite))
-                    throw new IedConnectionException("The connection is closed");
+                if (!answers.TryTake(out answer, AnswerTimeout))
+                    throw new IedConnectionException(answers.IsAddingCompleted ? "The connection is closed" : "No answer in time");
                 List<string> parts = new List<string>(answer.Split('\t'));
                 if (parts[0] != "OK")
                     throw new IedConnectionException(parts[1]);

@@ -63,11 +63,14 @@ namespace IEC61850.Client
                 string line;
                 while ((line = reader.ReadLine()) != null)
                 {
+                    if (!line.StartsWith("RPT\t"))
+                    {
+                        received.Add(line);
+                        continue;
+                    }
                     List<string> fields = new List<string>(line.Split('\t'));
                     Action<Report> handler;
-                    if (fields[0] != "RPT")
-                        received.Add(line);
-                    else if (reportHandlers.TryGetValue(fields[1], out handler))
+                    if (reportHandlers.TryGetValue(fields[1], out handler))
                         handler(new Report(fields));
                 }
             }

@@ -68,15 +68,15 @@ namespace IEC61850DiscoverIED
             lbDA.Items.Clear();
             if (lbLD.SelectedItem == null || lbLN.SelectedItem == null || lbDO.SelectedItem == null)
                 return;
-            var referen = lbLD.SelectedItem.ToString() + "/" + lbLN.SelectedItem.ToString() + "." + lbDO.SelectedItem.ToString();
-            List<string> DAs = con.GetDataDirectoryFC(referen);
+            var doReference = lbLD.SelectedItem.ToString() + "/" + lbLN.SelectedItem.ToString() + "." + lbDO.SelectedItem.ToString();
+            List<string> DAs = con.GetDataDirectoryFC(doReference);
             foreach (string d in DAs)
             {
                 // The element reference is built as "LD/LN.DO.name", and the functional constraint
                 // is passed separately.
-                var refrece = referen + "." + ObjectReference.getElementName(d);
-                MmsVariableSpecification dt = con.GetVariableSpecification(refrece, ObjectReference.getFC(d));
-                MmsValue value = con.ReadValue(refrece, ObjectReference.getFC(d));
+                var daReference = doReference + "." + ObjectReference.getElementName(d);
+                MmsVariableSpecification dt = con.GetVariableSpecification(daReference, ObjectReference.getFC(d));
+                MmsValue value = con.ReadValue(daReference, ObjectReference.getFC(d));
                 // Unsigned values are listed without their value. The other branch appends "
                 // Value:" last, so button3 parsing works for both forms.
                 if (value.GetType() != MmsType.MMS_UNSIGNED)
@@ -101,12 +101,12 @@ namespace IEC61850DiscoverIED
         {
             if (lbDA.SelectedItem == null)
                 return;
-            var resrt = lbDA.SelectedItem.ToString();
+            var item = lbDA.SelectedItem.ToString();
             // This parses the display string built in lbDO_SelectedIndexChanged. For "FC:ST
             // NAME:stVal type:...", parts[1] is "stVal" and part[0] is "ST", which gives the
             // member "LD/LN.DO.stVal[ST]".
-            string[] parts = resrt.Split(new string[] { "NAME:", " type:" }, StringSplitOptions.RemoveEmptyEntries);
-            string[] part = resrt.Split(new string[] { "FC:", " NAME:" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] parts = item.Split(new string[] { "NAME:", " type:" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] part = item.Split(new string[] { "FC:", " NAME:" }, StringSplitOptions.RemoveEmptyEntries);
             //Inserting text in a specific region
             lbElementDs.Items.Add(lbLD.SelectedItem.ToString() + "/" + lbLN.SelectedItem.ToString() + "." + lbDO.SelectedItem.ToString() + "." + parts[1] + "[" + part[0] +"]");
         }
@@ -188,7 +188,7 @@ namespace IEC61850DiscoverIED
         /// This runs on the library's receive thread, not the UI thread, so output goes through
         /// setText.
         /// </summary>
-        private void reportHandler(Report rpt,object parametr)
+        private void reportHandler(Report rpt,object parameter)
         {
             string strrpt = "";
             var value = rpt.GetDataSetValues();

@@ -121,7 +121,7 @@ namespace IEC61850DiscoverIED
             // The data set is named "LD/LN.name". All members are sent in list order in one
             // request.
             con.CreateDataSet(txtAdressDataSet.Text + "." + txtNameDataSet.Text, listDs);
-            lbListDs.Items.Add((txtAdressDataSet.Text + "." + txtNameDataSet.Text));
+            lbListDs.Items.Add(txtAdressDataSet.Text + "." + txtNameDataSet.Text);
         }
 
         private void lbListDs_SelectedIndexChanged(object sender, EventArgs e)
@@ -144,8 +144,8 @@ namespace IEC61850DiscoverIED
             // parts[0] is the text before the first dot. For "LD/LLN0.DS1" it is "LD/LLN0", so the
             // candidate blocks become "LD/LLN0.RP.urcbA01" and "LD/LLN0.RP.urcbB01".
             string[] parts = item.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
-            lbRfReport.Items.Add(parts[0].ToString() + ".RP.urcbA01");
-            lbRfReport.Items.Add(parts[0].ToString() + ".RP.urcbB01");
+            lbRfReport.Items.Add(parts[0] + ".RP.urcbA01");
+            lbRfReport.Items.Add(parts[0] + ".RP.urcbB01");
         }
 
         private void button5_Click(object sender, EventArgs e)
